@@ -19,6 +19,12 @@ public class DialogueManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // Space moves an open box on to the next line.
+        if (dActive && Input.GetKeyDown(KeyCode.Space))
+        {
+            currentLine++;
+        }
+
         // Past the last line the box closes and the index resets to 0, so the next read is in
         // range.
         if (currentLine >= dLines.Length)

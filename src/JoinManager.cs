@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 /// <summary>
 /// One instance per group of glued blocks; all live groups are tracked in ActiveJoins and the line
@@ -38,8 +37,8 @@ public class JoinManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // positionCount is set only in Start, so the number of points drawn stays at the size the
-        // group had then.
+        // positionCount follows the group, so blocks glued since Start are drawn too.
+        Joins.positionCount = JoinedBlocks.Count;
         Joins.SetPositions(JoinedBlocks.Select(block => block.Key.transform.position).ToArray());
         framesAlive++;
     }

@@ -12,10 +12,9 @@ public class ObjectGenerator : MonoBehaviour
 
     public static Block[] GetAllBlocks()
     {
-        // Loading the prefabs lets FindObjectsOfTypeAll return them; it also returns any Block
-        // instances already in the scene.
-        Resources.LoadAll<Block>("Prefabs");
-        return Resources.FindObjectsOfTypeAll<Block>();
+        // Only the block prefabs under Resources/Prefabs, not the Block instances already in the
+        // scene.
+        return Resources.LoadAll<Block>("Prefabs");
     }
 
     void Start()
