@@ -13,12 +13,13 @@ public static class Scenes
     /// <summary>Makes the prefabs (while no scene is loaded, so they are assets) and the scenes.</summary>
     public static void Make()
     {
+        // The block prefabs stand 10 up, so a copy dropped where they stand falls.
         SpringJoint2D spring = new GameObject("Spring").AddComponent<SpringJoint2D>();
-        Resources.Add("Prefabs", MakeBlock<Metal>("Metal", spring).gameObject);
-        Resources.Add("Prefabs", MakeBlock<Plastic>("Plastic", spring, Block.DraggingMechanism.Spring).gameObject);
-        Resources.Add("Prefabs", MakeBlock<RustyMetal>("RustyMetal", spring).gameObject);
-        Resources.Add("Prefabs", MakeBlock<Stone>("Stone", spring).gameObject);
-        Resources.Add("Prefabs", MakeBlock<Wood>("Wood", spring).gameObject);
+        Resources.Add("Prefabs", MakeBlock<Metal>("Metal", 0, 10, spring).gameObject);
+        Resources.Add("Prefabs", MakeBlock<Plastic>("Plastic", 0, 10, spring, Block.DraggingMechanism.Spring).gameObject);
+        Resources.Add("Prefabs", MakeBlock<RustyMetal>("RustyMetal", 0, 10, spring).gameObject);
+        Resources.Add("Prefabs", MakeBlock<Stone>("Stone", 0, 10, spring).gameObject);
+        Resources.Add("Prefabs", MakeBlock<Wood>("Wood", 0, 10, spring).gameObject);
 
         GameObject join = new GameObject("JoinManager");
         join.AddComponent<LineRenderer>();
@@ -119,11 +120,11 @@ public static class Scenes
         Box(sign, 1, 1);
         sign.AddComponent<MapManager>().Player = playerBox;
 
-        Satellite satellite = MakeBlock<Metal>("Satellite", null, position: new Vector3(-2, 0.5f)).gameObject.AddComponent<Satellite>();
+        Satellite satellite = MakeBlock<Metal>("Satellite", -2, 0.5f, null).gameObject.AddComponent<Satellite>();
         satellite.SatelliteHeight = 3;
         satellite.Floor = floor;
 
-        DialogueManager dialogue = Dialogue();
+        Dialogue();
         new GameObject("DialogueHolder").AddComponent<DialogueHolder>().dLines = new[]
         {
             "The ship is down.", "Build a tower and get the satellite up high.", "Acid rain is coming: watch the clock."
@@ -187,11 +188,10 @@ public static class Scenes
         return dialogue;
     }
 
-    /// <summary>A 1x1 block with its kind; the prefabs stand 10 up, so a dropped copy falls.</summary>
-    static T MakeBlock<T>(string name, SpringJoint2D spring, Block.DraggingMechanism drag = Block.DraggingMechanism.Force, Vector3? position = null) where T : Block, new()
+    /// <summary>A 1x1 block with its kind.</summary>
+    static T MakeBlock<T>(string name, float x, float y, SpringJoint2D spring, Block.DraggingMechanism drag = Block.DraggingMechanism.Force) where T : Block, new()
     {
-        GameObject block = Place(name, 0, 10, "Block");
-        block.transform.position = position ?? block.transform.position;
+        GameObject block = Place(name, x, y, "Block");
         Box(block, 1, 1);
         Rigidbody2D body = block.AddComponent<Rigidbody2D>();
         body.drag = 2;

@@ -1,4 +1,5 @@
 // Stand-in for the Unity engine (not Unity's code): UnityEvent, and the UI text, image and button.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine.Events;
@@ -13,7 +14,21 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => listeners.Add(call);
 
-        public void Invoke() => listeners.ToList().ForEach(call => call());
+        /// <summary>Calls each listener; one that throws is printed, as Unity's console would.</summary>
+        public void Invoke()
+        {
+            foreach (UnityAction call in listeners.ToList())
+            {
+                try
+                {
+                    call();
+                }
+                catch (Exception e)
+                {
+                    Engine.Report(e, call.Target, call.Method.Name);
+                }
+            }
+        }
     }
 }
 
