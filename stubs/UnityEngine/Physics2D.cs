@@ -168,7 +168,8 @@ namespace UnityEngine
             {
                 spring.Pull();
             }
-            List<Collider2D> solids = Colliders().Where(collider => !collider.isTrigger).ToList();
+            // Each solid with its body, found once a step.
+            List<(Collider2D collider, Rigidbody2D body)> solids = Colliders().Where(collider => !collider.isTrigger).Select(collider => (collider, collider.Body)).ToList();
             foreach (Rigidbody2D body in Object.FindObjectsOfType<Rigidbody2D>().OrderBy(body => body.transform.position.y))
             {
                 Move(body, solids);
@@ -187,7 +188,7 @@ namespace UnityEngine
         /// Moves the body by the velocity it has, then changes the velocity by gravity, forces and
         /// drag. A body moving down that would pass into a solid box below it stops on its top.
         /// </summary>
-        static void Move(Rigidbody2D body, List<Collider2D> solids)
+        static void Move(Rigidbody2D body, List<(Collider2D collider, Rigidbody2D body)> solids)
         {
             float dt = Time.deltaTime;
             Vector2 step = body.velocity * dt;
@@ -198,12 +199,12 @@ namespace UnityEngine
             body.torque = 0;
             body.transform.position += new Vector3(step.x, 0);
 
-            List<Bounds> own = solids.Where(collider => collider.Body == body).Select(collider => collider.bounds).ToList();
+            List<Bounds> own = solids.Where(solid => solid.body == body).Select(solid => solid.collider.bounds).ToList();
             if (body.velocity.y < 0 && step.y <= 0 && own.Count > 0)
             {
                 float bottom = own.Min(box => box.min.y);
                 float ground = float.NegativeInfinity;
-                foreach (Collider2D solid in solids.Where(solid => solid.Body != body))
+                foreach ((Collider2D solid, Rigidbody2D _) in solids.Where(solid => solid.body != body))
                 {
                     Bounds box = solid.bounds;
                     bool under = own.Any(mine => mine.min.x < box.max.x - Epsilon && box.min.x < mine.max.x - Epsilon);
