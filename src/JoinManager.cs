@@ -184,7 +184,7 @@ public class JoinManager : MonoBehaviour
             {
                 ActiveJoins.Remove(joinToBreak);
                 Destroy(joinToBreak.gameObject);
-                return;
+                continue;
             }
             joinToBreak.JoinedBlocks = new List<KeyValuePair<Collider2D, FixedJoint2D>>(new[] { blocksInBreakingGroup.First() });
             foreach (var leftover in blocksInBreakingGroup.Skip(1))
@@ -231,10 +231,10 @@ public class JoinManager : MonoBehaviour
 
     private void GlueToGroup(Collider2D newCollider)
     {
-        // The new block is pinned at the root's origin with auto anchoring off, so it keeps its
-        // offset at the time of joining.
+        // The new block is pinned at its offset in the root's space with auto anchoring off, so it
+        // keeps its offset at the time of joining.
         var joint = newCollider.gameObject.AddComponent<FixedJoint2D>();
-        joint.connectedAnchor = Vector2.zero;
+        joint.connectedAnchor = JoinedBlocks[0].Key.transform.InverseTransformPoint(newCollider.transform.position);
         joint.connectedBody = JoinedBlocks[0].Key.GetComponent<Rigidbody2D>();
         joint.autoConfigureConnectedAnchor = false;
 

@@ -113,8 +113,8 @@ public class Movement : MonoBehaviour
             jump = true;
         }
 
-        // For 0.2 s after a stun ends speed drops to 170; it is never set back to 500 here, so the
-        // slowdown persists.
+        // For 0.2 s after a stun ends speed drops to 170; HealthText sets it back from health every
+        // frame.
         if (Time.time - slowStart < 0.2)
         {
             speed = 170;
@@ -133,14 +133,14 @@ public class Movement : MonoBehaviour
         }
         else if (Input.GetKey("d"))
         {
-            // Speed is scaled by frame time, so 500 at 60 fps gives about 8.3 units per second.
-            physics.velocity = new Vector2(speed * Time.deltaTime, physics.velocity.y);
+            // Speed is in units per minute, so 500 gives about 8.3 units per second at any frame rate.
+            physics.velocity = new Vector2(speed / 60, physics.velocity.y);
             sprite.flipX = false;
             moving = true;
         }
         else if (Input.GetKey("a"))
         {
-            physics.velocity = new Vector2(-speed * Time.deltaTime, physics.velocity.y);
+            physics.velocity = new Vector2(-speed / 60, physics.velocity.y);
             sprite.flipX = true;
             moving = true;
         }

@@ -42,7 +42,7 @@ public class MusicManager : MonoBehaviour
         float elapsed = 0;
         float startVolume = source.volume;
         
-        // Stops before elapsed reaches time, so the volume may finish a frame short of endVolume.
+        // The loop stops before elapsed reaches time, so endVolume is set once it ends.
         while (elapsed < time)
         {
             var volume = Mathf.Lerp(startVolume, endVolume, elapsed / time);
@@ -50,6 +50,7 @@ public class MusicManager : MonoBehaviour
             elapsed += Time.deltaTime;
             yield return null;
         }
+        source.volume = endVolume;
     }
     
     // Update is called once per frame

@@ -28,9 +28,9 @@ public class StandingAssitor : MonoBehaviour
         var minDiff = snapAngles.Min(angle => (Mathf.Abs(roll - angle)));
         if(Mathf.Abs(minDiff) < 5)
         {
-            // The blend factor is minDiff/5. For example, a roll of 92 gives 2/5 = 0.4 of the way
-            // from the cached drag toward AssistanceStrength.
-            rigidBody2d.angularDrag = Mathf.Lerp(CachedAngularDrag, AssistanceStrength, Mathf.Abs(minDiff) / 5);
+            // The blend factor is 1 - minDiff/5: full assistance upright, the cached drag at the band's
+            // edge. For example, a roll of 92 gives 1 - 2/5 = 0.6 of the way toward AssistanceStrength.
+            rigidBody2d.angularDrag = Mathf.Lerp(CachedAngularDrag, AssistanceStrength, 1 - Mathf.Abs(minDiff) / 5);
         }
         else
         {

@@ -96,6 +96,7 @@ public class BlockTests : Playing
         JoinManager group = JoinManager.GetJoinManagerFor(c.gameObject);
         Assert.Equal(2, group.GroupSize);
         Assert.Equal(c.GetComponent<Rigidbody2D>(), b.GetComponent<FixedJoint2D>().connectedBody);
+        Assert.Equal(-1, b.GetComponent<FixedJoint2D>().connectedAnchor.y, 3);
 
         Run("press space", "wait 0.0167");
         Assert.Equal(3, group.GroupSize);
@@ -149,10 +150,10 @@ public class BlockTests : Playing
     {
         Prepared();
         Rigidbody2D stone = Copy("Stone").GetComponent<Rigidbody2D>();
-        float own = stone.angularDrag;
+        float own = Resources.LoadAll<Stone>("Prefabs")[0].GetComponent<Rigidbody2D>().angularDrag;
         stone.transform.Rotate(new Vector3(0, 0, 2));
         Run("wait 0.0167");
-        Assert.Equal(Mathf.Lerp(own, 50, 2 / 5f), stone.angularDrag, 3);
+        Assert.Equal(Mathf.Lerp(own, 50, 1 - 2 / 5f), stone.angularDrag, 3);
 
         stone.transform.Rotate(new Vector3(0, 0, 18));
         Run("wait 0.0167");

@@ -13,13 +13,13 @@ public class LevelTests : Playing
     {
         NewGame();
         Run("hold d 0.5");
-        Assert.Equal(500 * Time.deltaTime, Body.velocity.x, 3);
-        Assert.Equal(29 * 500 * Time.deltaTime * Time.deltaTime, Player.transform.position.x, 3);
+        Assert.Equal(500 / 60f, Body.velocity.x, 3);
+        Assert.Equal(29 * 500 / 60f * Time.deltaTime, Player.transform.position.x, 3);
         Assert.False(Player.GetComponent<SpriteRenderer>().flipX);
         Assert.True(Animated("moving"));
 
         Run("hold a 0.2");
-        Assert.Equal(-500 * Time.deltaTime, Body.velocity.x, 3);
+        Assert.Equal(-500 / 60f, Body.velocity.x, 3);
         Assert.True(Player.GetComponent<SpriteRenderer>().flipX);
 
         Run("wait 0.1");
