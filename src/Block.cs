@@ -86,13 +86,13 @@ public class Block : MonoBehaviour
             }
             case DraggingMechanism.Spring:
             {
-                Draggable2();
+                DragBySpring();
                 break;
             }
         }
     }
 
-    private void Draggable2()
+    private void DragBySpring()
     {
         if (activeJoint != null)
         {
