@@ -187,11 +187,11 @@ public class Movement : MonoBehaviour
 
             if (Input.GetKey("w"))
             {
-               physics.velocity = (Vector2)(Vector3.up * 3);
+               physics.velocity = Vector3.up * 3;
             }
             else if(Input.GetKey("s"))
             {
-                physics.velocity = (Vector2)(Vector3.down * 3);
+                physics.velocity = Vector3.down * 3;
             }
             
         }
