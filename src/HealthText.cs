@@ -14,7 +14,6 @@ public class HealthText : MonoBehaviour
     void Start()
     {
         text = GetComponent<Text>();
-        Color32 c = new Color32(0, 255, 0, 255);
         green = 255;
         player = GameObject.FindGameObjectWithTag("Player").GetComponent<Movement>();
     }

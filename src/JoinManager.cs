@@ -178,7 +178,7 @@ public class JoinManager : MonoBehaviour
             {
                 Destroy(joint.Value);
             }
-            int removedBlocks = joinToBreak.JoinedBlocks.RemoveAll(entry => entry.Key == block.GetComponent<Collider2D>());
+            joinToBreak.JoinedBlocks.RemoveAll(entry => entry.Key == block.GetComponent<Collider2D>());
             var blocksInBreakingGroup = joinToBreak.JoinedBlocks;
             if (blocksInBreakingGroup.Count == 1)
             {
