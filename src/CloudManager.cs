@@ -50,9 +50,9 @@ public class CloudManager : MonoBehaviour
     public void ChangeOfWeather(bool startRaining)
     {
         CloudController[] clouds = FindObjectsOfType<CloudController>();
-        foreach (var t in clouds)
+        foreach (var cloud in clouds)
         {
-            t.ChangeOfWeather(startRaining);
+            cloud.ChangeOfWeather(startRaining);
         }
     }
 
